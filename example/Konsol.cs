@@ -55,7 +55,7 @@ public static class Konsol
 		}
 		catch(Exception e)
 		{
-			Engine.Yaz("! " + (e.InnerException ?? e));
+			Engine.Yaz("! " + (e.InnerException ?? e).Message);
 		}
 	}
 

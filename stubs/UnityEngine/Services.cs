@@ -44,7 +44,7 @@ namespace UnityEngine
 	}
 
 	// A prefab is Resources/NAME.json beside the build: its name, "active" when false, its components with
-	// field values (a GameObject field names a child, a component field that child's component) and its children.
+	// field values (a GameObject field names an object of the prefab, a component field that object's component) and its children.
 	public static class Resources
 	{
 		public static Object Load(string path)
@@ -55,25 +55,26 @@ namespace UnityEngine
 			return new GameObject(j.GetProperty("name").GetString(), j);
 		}
 
-		internal static GameObject Kur(JsonElement j, Transform ebeveyn)
+		internal static GameObject Kur(JsonElement j, Transform ebeveyn, GameObject kok = null)
 		{
 			GameObject g = new GameObject(j.GetProperty("name").GetString());
 			g.transform.parent = ebeveyn;
+			kok = kok ?? g;
 			JsonElement e;
 			if(j.TryGetProperty("active", out e)) g.aktif = e.GetBoolean();
 			if(j.TryGetProperty("children", out e))
-				foreach(JsonElement c in e.EnumerateArray()) Kur(c, g.transform);
+				foreach(JsonElement c in e.EnumerateArray()) Kur(c, g.transform, kok);
 			if(j.TryGetProperty("components", out e))
 				foreach(JsonProperty p in e.EnumerateObject())
 				{
-					Type tur = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(p.Name)).First(t => t != null);
+					Type tur = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(p.Name) ?? a.GetType("UnityEngine." + p.Name)).First(t => t != null);
 					Component c = g.AddComponent(tur);
-					foreach(JsonProperty alan in p.Value.EnumerateObject()) Ata(c, alan.Name, alan.Value);
+					foreach(JsonProperty alan in p.Value.EnumerateObject()) Ata(c, kok, alan.Name, alan.Value);
 				}
 			return g;
 		}
 
-		static void Ata(Component c, string ad, JsonElement deger)
+		static void Ata(Component c, GameObject kok, string ad, JsonElement deger)
 		{
 			var f = c.GetType().GetField(ad);
 			var p = c.GetType().GetProperty(ad);
@@ -81,7 +82,7 @@ namespace UnityEngine
 			object v;
 			if(tur == typeof(GameObject) || typeof(Component).IsAssignableFrom(tur))
 			{
-				GameObject cocuk = c.gameObject.Alt().First(g => g.name == deger.GetString());
+				GameObject cocuk = kok.Alt().First(g => g.name == deger.GetString());
 				v = tur == typeof(GameObject) ? cocuk : (object)cocuk.bilesenler.First(b => tur.IsInstanceOfType(b));
 			}
 			else v = deger.Deserialize(tur);
