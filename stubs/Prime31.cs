@@ -60,6 +60,11 @@ namespace Prime31
 			Engine.Yaz("facebook login: " + string.Join(", ", permissions));
 		}
 
+		public static void logout()
+		{
+			izinler = null;
+		}
+
 		public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience defaultAudience)
 		{
 			izinler = getSessionPermissions().Union(permissions).ToList();

@@ -20,6 +20,9 @@ public class DuelServer
 	Dictionary<int, Duello> duellolar = new Dictionary<int, Duello>();
 	int sonId;
 
+	// What was asked, a line each: who and the command.
+	public readonly List<string> gelenler = new List<string>();
+
 	public static void Main(string[] args)
 	{
 		int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
@@ -70,6 +73,8 @@ public class DuelServer
 	string Yanitla(System.Collections.Specialized.NameValueCollection q, string data)
 	{
 		string ad = q["user"] ?? "";
+		gelenler.Add(ad + ": " + q["cmd"]);
+		Console.WriteLine(gelenler[gelenler.Count - 1]);
 		Oyuncu o;
 		if(!oyuncular.TryGetValue(ad, out o)) oyuncular[ad] = o = new Oyuncu { id = oyuncular.Count + 1, ad = ad };
 		Duello d;
