@@ -110,7 +110,7 @@ public static class Sahneler
 			n["facebookShareButton"].active = false;
 			n["screenshotCamera"].GetComponent<Camera>().enabled = false;
 		}
-		foreach(string ad in new[] { "gameOverObj", "gamePauseObj", "duelRoot", "tournamentScreen" }) n[ad].SetActiveRecursively(false);
+		foreach(string ad in new[] { "gameOverObj", "gamePauseObj", "duelRoot", "tournamentScreen", "x2", "saniye" }) n[ad].SetActiveRecursively(false);
 	}
 
 	static GameObject Cocuk(GameObject ebeveyn, string ad)
