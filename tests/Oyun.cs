@@ -22,6 +22,7 @@ public abstract class Oyun
 		typeof(OnayKutusu).GetField("reddedildi", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		PlayerPrefs.DeleteAll();
 		DuelInfo.game_id = 0;
+		DuelInfo.coins = 0;
 		Engine.log.Clear();
 	}
 
