@@ -108,7 +108,7 @@ namespace UnityEngine
 	// Completes in its constructor. Only this machine answers; any other host fails as on a device without network.
 	public class WWW
 	{
-		static HttpClient istemci = new HttpClient();
+		static HttpClient istemci = new HttpClient(new HttpClientHandler { UseProxy = false });
 		public string text = "";
 		public string error;
 
