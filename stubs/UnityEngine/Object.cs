@@ -101,11 +101,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			string[] yol = name.Split('/');
-			GameObject bulunan = Engine.nesneler.FirstOrDefault(g => g.name == yol[0] && g.activeInHierarchy);
-			if(bulunan == null || yol.Length == 1) return bulunan;
-			Transform t = bulunan.transform.Find(string.Join("/", yol.Skip(1)));
-			return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+			return Engine.nesneler.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
 		public T GetComponent<T>() where T : Component
