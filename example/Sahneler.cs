@@ -87,6 +87,10 @@ public static class Sahneler
 		TournamentScreen turnuva = n["tournamentScreen"].GetComponent<TournamentScreen>();
 		turnuva.baslik = Cocuk(n["tournamentScreen"], "baslik").AddComponent<UILabel>();
 		turnuva.bilgi = Cocuk(n["tournamentScreen"], "bilgi").AddComponent<UILabel>();
+		turnuva.main = main;
+		UIButtonMessage devam = Cocuk(n["tournamentScreen"], "devam").AddComponent<UIButtonMessage>();
+		devam.target = n["tournamentScreen"];
+		devam.functionName = "devam";
 
 		GameObject kamera = Cocuk(n["camContainer"], "Main Camera");
 		kamera.AddComponent<Camera>();

@@ -5,10 +5,13 @@ public class TournamentScreen : MonoBehaviour
 {
 	public UILabel baslik;
 	public UILabel bilgi;
+	public GameObject main;
+	bool kazandi;
 
 	public void showWin(int level, int score, int nextTarget)
 	{
 		gameObject.SetActiveRecursively(true);
+		kazandi = true;
 		baslik.text = "LEVEL " + level + " COMPLETE";
 		bilgi.text = "Score: " + score + "  Next target: " + nextTarget;
 	}
@@ -16,7 +19,14 @@ public class TournamentScreen : MonoBehaviour
 	public void showLose(int level, int score, int bestScore, bool newRecord)
 	{
 		gameObject.SetActiveRecursively(true);
+		kazandi = false;
 		baslik.text = newRecord ? "NEW RECORD!" : "LEVEL " + level + " FAILED";
 		bilgi.text = "Score: " + score + "  Best: " + bestScore;
+	}
+
+	void devam()
+	{
+		gameObject.SetActiveRecursively(false);
+		main.SendMessage(kazandi ? "IncreaseTournamentLevel" : "Replay");
 	}
 }

@@ -164,9 +164,15 @@ public class FreekickTestleri : Oyun
 		Assert.Contains("show tournamentScreen", log);
 		Assert.Contains(sonuc, log);
 		Assert.Contains(bilgi, log);
-		if(gol == 0) return;
 
-		log = Oyna("send Main IncreaseTournamentLevel");
+		log = Oyna("click tournamentScreen/devam");
+		Assert.Contains("hide tournamentScreen", log);
+		if(gol == 0)
+		{
+			Assert.Contains("[score] 00000", log);
+			Assert.Contains("[level] 01", log);
+			return;
+		}
 		Assert.Contains("[level] 02", log);
 		Assert.Contains("[hscore] 850", log);
 		Assert.Contains("sound shotSound", Oyna(new[] { "send Main introTamamlandi" }.Concat(Sut).ToArray()));
