@@ -6,7 +6,7 @@ public class TournamentScreen : MonoBehaviour
 	public UILabel baslik;
 	public UILabel bilgi;
 	public GameObject main;
-	bool kazandi;
+	private bool kazandi;
 
 	public void showWin(int level, int score, int nextTarget)
 	{
