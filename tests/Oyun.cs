@@ -17,6 +17,9 @@ public abstract class Oyun
 		Sahneler.Kaydet();
 		Engine.SahneEkle("Bos", () => { });
 		Engine.Yukle("Bos");
+		// Each test's clock starts at 0: a clock run on by the tests before would round the timers' seconds.
+		Time.time = 0;
+		typeof(Engine).GetField("sabitZaman", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
 		typeof(MesajKutusu).GetField("mesajKapandi", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		typeof(OnayKutusu).GetField("onaylandi", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		typeof(OnayKutusu).GetField("reddedildi", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
