@@ -10,4 +10,12 @@ public class Eleman : MonoBehaviour
 	public GameObject bet;
 	public double id;
 	public double player_id;
+
+	// The profile picture's material and texture are made for this row alone: they go with it.
+	void OnDestroy()
+	{
+		if(resim == null || resim.GetComponent<UITexture>().material == null) return;
+		Destroy(resim.GetComponent<UITexture>().material.mainTexture);
+		Destroy(resim.GetComponent<UITexture>().material);
+	}
 }

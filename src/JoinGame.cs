@@ -24,6 +24,7 @@ public class JoinGame : MonoBehaviour
 
 	private void refreshDuels() {
 		OnayKutusu.reddedildi -= refreshDuels;
+		OnayKutusu.onaylandi -= CreateSameDuel;
 		Loading.goster ();
 		foreach (Transform eleman in joinListe.transform) {
 			Destroy(eleman.gameObject);
@@ -176,6 +177,7 @@ public class JoinGame : MonoBehaviour
 
 	void CreateSameDuel() {
 		OnayKutusu.onaylandi -= CreateSameDuel;
+		OnayKutusu.reddedildi -= refreshDuels;
 		Loading.goster ();
 		WWW connection = new WWW(DuelMainScript.generateDuelURL("cmd=create_duel&public=1&bet=" + DuelInfo.last_bet + "&mode=" + DuelInfo.game_mode));
 		StartCoroutine(WaitForNewDuel(connection));

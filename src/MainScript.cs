@@ -375,6 +375,7 @@ public class MainScript : MonoBehaviour
 	void ShareFacebookChanged(bool selected)
 	{
 		shareOnFacebook = selected ? 1 : 0;
+		PlayerPrefs.SetInt("shareOnFacebook", shareOnFacebook);
 	}
 
 	private string calculateKeeperAnimation(Vector2 konum)
@@ -1198,7 +1199,7 @@ public class MainScript : MonoBehaviour
 					color = new Color(1f, 1f, 1f, 1f);
 				}
 				
-				scoreData = scoreData + ballCounter + ":" + getScore();
+				scoreData = scoreData + ballCounter + ":" + getScore() + "-";
 			}
 			else
 			{
@@ -1371,14 +1372,18 @@ public class MainScript : MonoBehaviour
 			
 	private void retryJoinScoreSubmit() 
 	{
-		WWW www = new WWW(DuelMainScript.generateDuelURL("cmd=save_join_score&score=" + getScore().ToString()));
+		WWWForm formData = new WWWForm();
+		formData.AddField ("data", scoreData);
+		WWW www = new WWW(DuelMainScript.generateDuelURL("cmd=save_join_score&score=" + getScore().ToString()), formData);
 		StartCoroutine(WaitForJoinScoreSubmit(www));
 		MesajKutusu.mesajKapandi -= retryJoinScoreSubmit;
 	}
 	
 	private void retryDuelScoreSubmit() 
 	{
-		WWW www = new WWW(DuelMainScript.generateDuelURL("cmd=save_score&score=" + getScore().ToString()));
+		WWWForm formData = new WWWForm();
+		formData.AddField ("data", scoreData);
+		WWW www = new WWW(DuelMainScript.generateDuelURL("cmd=save_score&score=" + getScore().ToString()), formData);
 		StartCoroutine(WaitForDuelScoreSubmit(www));
 		MesajKutusu.mesajKapandi -= retryDuelScoreSubmit;
 	}

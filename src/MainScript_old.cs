@@ -381,6 +381,7 @@ public class MainScript_old : MonoBehaviour
 	void ShareFacebookChanged( bool selected )
 	{
 		shareOnFacebook = selected ? 1 : 0;
+		PlayerPrefs.SetInt( "shareOnFacebook", shareOnFacebook );
 	}
 
 	private string calculateKeeperAnimation(Vector2 konum){
@@ -1081,7 +1082,7 @@ public class MainScript_old : MonoBehaviour
 					colo = new Color(1,1,1,1);
 				}
 				
-				scoreData+=ballCounter+":"+getScore(); 
+				scoreData+=ballCounter+":"+getScore()+"-"; 
 			}else{
 				
 				tempmsg = "MISS!!";
@@ -1256,13 +1257,17 @@ public class MainScript_old : MonoBehaviour
 	}
 	
 	void retryJoinScoreSubmit(){
-		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_join_score&score=" + getScore ().ToString ()));
+		WWWForm dtaForm = new WWWForm ();
+		dtaForm.AddField ("data", scoreData);
+		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_join_score&score=" + getScore ().ToString ()), dtaForm);
 		StartCoroutine (WaitForJoinScoreSubmit (www));
 		MesajKutusu.mesajKapandi -= retryJoinScoreSubmit;
 	}
 
 	void retryDuelScoreSubmit(){
-		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_score&score=" + getScore ().ToString ()));
+		WWWForm dtaForm = new WWWForm ();
+		dtaForm.AddField ("data", scoreData);
+		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_score&score=" + getScore ().ToString ()), dtaForm);
 		StartCoroutine (WaitForDuelScoreSubmit (www));
 		MesajKutusu.mesajKapandi -= retryDuelScoreSubmit;
 	}

@@ -88,12 +88,29 @@ public class DuelTestleri : Oyun, IDisposable
 	public void KendiDuellosunaKatilinanDuelloIptalEdilir()
 	{
 		DuelloAc("arcade1");
+		DuelloAc("arcade1");
 		var log = Oyna("pref PlayerName Ali", "load Duel", "click JoinGame/liste/1/buttonPlay");
 		Assert.Contains("[baslik] Game Expired", log);
 		Assert.Contains("[evet] Create", log);
 
 		log = Oyna("click OnayKutusu(Clone)/hayir");
-		Assert.Contains("[label] No open duels yet. Create one!", log);
+		Assert.Single(log, "[player] Ali");
+
+		// The other one, made again after the first was cancelled: made once.
+		Assert.Contains("scene Freekick", Oyna("click JoinGame/liste/1/buttonPlay", "click OnayKutusu(Clone)/evet"));
+		Assert.Equal(3, sunucu.gelenler.Count(g => g == "Ali: create_duel"));
+	}
+
+	// MainScript_old plays the joined duel: each goal's entry in the score data is closed by '-'.
+	[Fact]
+	public void DuelSkoruGolVerisiyleKaydedilir()
+	{
+		DuelloAc("arcade1");
+		Oyna("pref PlayerName Veli", "load Duel", "click JoinGame/liste/1/buttonPlay", "click MesajKutusu(Clone)/buton", "load Freekick old", "send Main introTamamlandi");
+		Sutla(3);
+		Sutla(3);
+		Oyna(Sut.Concat(new[] { "wait 12" }).ToArray());
+		Assert.Equal("Veli: save_join_score 1:90-1:180-", sunucu.gelenler.Last());
 	}
 
 	[Fact]

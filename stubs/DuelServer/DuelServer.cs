@@ -20,7 +20,7 @@ public class DuelServer
 	Dictionary<int, Duello> duellolar = new Dictionary<int, Duello>();
 	int sonId;
 
-	// What was asked, a line each: who and the command.
+	// What was asked, a line each: who, the command and the goals' data it carries.
 	public readonly List<string> gelenler = new List<string>();
 
 	public static void Main(string[] args)
@@ -73,7 +73,7 @@ public class DuelServer
 	string Yanitla(System.Collections.Specialized.NameValueCollection q, string data)
 	{
 		string ad = q["user"] ?? "";
-		gelenler.Add(ad + ": " + q["cmd"]);
+		gelenler.Add(ad + ": " + q["cmd"] + (string.IsNullOrEmpty(data) ? "" : " " + data));
 		Console.WriteLine(gelenler[gelenler.Count - 1]);
 		Oyuncu o;
 		if(!oyuncular.TryGetValue(ad, out o)) oyuncular[ad] = o = new Oyuncu { id = oyuncular.Count + 1, ad = ad };
