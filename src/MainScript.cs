@@ -1277,7 +1277,7 @@ public class MainScript : MonoBehaviour
 			gameEnded = true;
 			duelRoot.SetActiveRecursively(true);
 			
-			if(DuelInfo.player_type == 0)
+			if(DuelInfo.player_type == DuelInfo.Player_Type.firstPlayer)
 			{
 				duelFirstPlayer.transform.localPosition = Vector3.zero;
 				duelSecondPlayer.transform.localPosition = new Vector3(-900,0,0);
