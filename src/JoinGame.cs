@@ -92,12 +92,12 @@ public class JoinGame : MonoBehaviour
 	}
 
 	void profileClicked(GameObject duel) {
-		Application.OpenURL("http://www.facebook.com/" + (duel.transform.parent).GetComponent<Eleman>().player_id);
+		Application.OpenURL("http://www.facebook.com/" + duel.transform.parent.GetComponent<Eleman>().player_id);
 	}
 
 	void duelSelected(GameObject duel) {
 		Loading.goster ();
-		WWW connection = new WWW(DuelMainScript.generateDuelURL("cmd=join_duel&duel_id=" + (double)(duel.transform.parent).GetComponent<Eleman>().id));
+		WWW connection = new WWW(DuelMainScript.generateDuelURL("cmd=join_duel&duel_id=" + duel.transform.parent.GetComponent<Eleman>().id));
 		StartCoroutine(JoinDuel(connection));
 	}
 

@@ -164,7 +164,7 @@ public class MainScript : MonoBehaviour
 		
 		if(Screen.height > 480)
 		{
-			GameObject seyirciler = (GameObject)Instantiate(Resources.Load("Seyirciler") as GameObject, new Vector3(0, 0, 50), Quaternion.identity);
+			GameObject seyirciler = (GameObject)Instantiate(Resources.Load("Seyirciler"), new Vector3(0, 0, 50), Quaternion.identity);
 			seyirciler.AddComponent<CombineChildren>();
 		}
 
@@ -243,8 +243,8 @@ public class MainScript : MonoBehaviour
 			goalkeeperEnabled = false;
 		}
 		
-		screenSize.x = (float)Screen.width;
-		screenSize.y = (float)Screen.height;
+		screenSize.x = Screen.width;
+		screenSize.y = Screen.height;
 		
 		float ratio = screenSize.x / screenSize.y;
 
@@ -798,8 +798,7 @@ public class MainScript : MonoBehaviour
 		{
 			while(footballers.Count > 0)
 			{
-				GameObject  temp = footballers[0];
-				Destroy(temp);
+				Destroy(footballers[0]);
 				footballers.RemoveAt(0);
 			}
 			
@@ -985,7 +984,7 @@ public class MainScript : MonoBehaviour
 
     void CreateFootballer(Vector3 pos)
 	{
-        GameObject temp = (GameObject)Instantiate(Resources.Load("Footballer")) as GameObject;
+        GameObject temp = (GameObject)Instantiate(Resources.Load("Footballer"));
         temp.name = "Footballer";
         temp.transform.position = new Vector3(pos.x, 0, pos.z);
         temp.transform.LookAt(ball.transform);
@@ -1223,26 +1222,22 @@ public class MainScript : MonoBehaviour
 
 	public string secInt(int val) {
 		byte[] encbuff = System.Text.Encoding.UTF8.GetBytes(val.ToString());
-		string returnString = Convert.ToBase64String(encbuff);
-		return returnString;
+		return Convert.ToBase64String(encbuff);
 	}
 	
 	public string secFloat(float val) {
 		byte[] encbuff = System.Text.Encoding.UTF8.GetBytes(val.ToString());
-		string returnString = Convert.ToBase64String(encbuff);
-		return returnString;
+		return Convert.ToBase64String(encbuff);
 	}
 	
 	public int unSecInt(string sec) {
 		byte[] decbuff = Convert.FromBase64String(sec);
-		string val = System.Text.Encoding.UTF8.GetString(decbuff);
-		return int.Parse(val);
+		return int.Parse(System.Text.Encoding.UTF8.GetString(decbuff));
 	}
 	
 	public float unSecFloat(string sec) {
 		byte[] decbuff = Convert.FromBase64String(sec);
-		string val = System.Text.Encoding.UTF8.GetString(decbuff);
-		return float.Parse(val);
+		return float.Parse(System.Text.Encoding.UTF8.GetString(decbuff));
 	}
 	
 	void AddScore(int newScore) {

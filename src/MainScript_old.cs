@@ -207,7 +207,7 @@ public class MainScript_old : MonoBehaviour
 		Time.timeScale = 1f;
 		
 		if(Screen.height > 480){
-			GameObject enemies = (GameObject)Instantiate(Resources.Load("Seyirciler") as GameObject, new Vector3(0,0,50.0f), Quaternion.identity);
+			GameObject enemies = (GameObject)Instantiate(Resources.Load("Seyirciler"), new Vector3(0,0,50.0f), Quaternion.identity);
 			enemies.AddComponent<CombineChildren>();
 		}
 		
@@ -694,8 +694,7 @@ public class MainScript_old : MonoBehaviour
 			
 		float calculatedDistance;
 		if(Screen.height > 320){
-			var resizeClampedValue = Mathf.Clamp (-14.0f - UnityEngine.Random.Range (1.0f, 10.0f), -25.0f, -15.0f);
-			calculatedDistance = resizeClampedValue;
+			calculatedDistance = Mathf.Clamp (-14.0f - UnityEngine.Random.Range (1.0f, 10.0f), -25.0f, -15.0f);
 		}else{
 			calculatedDistance = -15;
 		}
@@ -734,8 +733,7 @@ public class MainScript_old : MonoBehaviour
 		if(currentBoard == "WALL KICK")
 		{	
 			while(footballers.Count > 0){
-				GameObject bekci = footballers[0];
-				Destroy(bekci);
+				Destroy(footballers[0]);
 				footballers.RemoveAt(0);
 			}
 			
@@ -1109,29 +1107,25 @@ public class MainScript_old : MonoBehaviour
 	public string secInt(int val)
 	{
 		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(val.ToString());
-		string encoded = System.Convert.ToBase64String(bytes);
-		return encoded;
+		return System.Convert.ToBase64String(bytes);
 	}
 	
 	public string secFloat(float val)
 	{
 		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(val.ToString());
-		string encoded = System.Convert.ToBase64String(bytes);
-		return encoded;
+		return System.Convert.ToBase64String(bytes);
 	}
 	
 	public int unSecInt(string sec)
 	{
 		byte[] data = System.Convert.FromBase64String(sec);
-		string decodedString = System.Text.Encoding.UTF8.GetString(data);
-		return int.Parse(decodedString);
+		return int.Parse(System.Text.Encoding.UTF8.GetString(data));
 	}
 	
 	public float unSecFloat(string sec)
 	{
 		byte[] data = System.Convert.FromBase64String(sec);
-		string decodedString = System.Text.Encoding.UTF8.GetString(data);
-		return float.Parse(decodedString);
+		return float.Parse(System.Text.Encoding.UTF8.GetString(data));
 	}
 	
 	private string secScore;
@@ -1340,7 +1334,7 @@ public class MainScript_old : MonoBehaviour
 		gameEnded = false;
 		gamePaused = false;
 		
-		leftPanel.transform.Find("score").GetComponent<UILabel>().text = string.Format("{0:00000}", (0));
+		leftPanel.transform.Find("score").GetComponent<UILabel>().text = string.Format("{0:00000}", 0);
 		
 		
 		if(currentBoard == "TOURNAMENT"){
