@@ -15,7 +15,7 @@ public class MainScript_old : MonoBehaviour
 	public GameObject goalPost;
 	public TournamentScreen tournamentScreen;
 	
-	//hedef noktasý
+	//hedef noktası
 	public Transform containerTarget, ballTarget, ballStart, camTarget;
 	
 	public GameObject target ;
@@ -57,7 +57,7 @@ public class MainScript_old : MonoBehaviour
 	public GameObject iconPlus;
 	public GameObject iconCross;	
 	
-	//kontrol iþlemleri için kullanýlacak
+	//kontrol işlemleri için kullanılacak
 	public bool cosku = false;
 	public bool isGoal = false;
 	public bool shootEnded = true;
@@ -649,7 +649,7 @@ public class MainScript_old : MonoBehaviour
 		isOnAir = true;
 		isFlicked = true;
 		
-		Invoke("calculateShoot",0.1f);//biraz geciktirilmesi lazým ilk hareketi yapamýyor
+		Invoke("calculateShoot",0.1f);//biraz geciktirilmesi lazım ilk hareketi yapamıyor
 		
 		Invoke("ResetBall",1.7f);
 		Invoke("ShootEndOutside",1.1f);
