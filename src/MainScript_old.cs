@@ -207,8 +207,8 @@ public class MainScript_old : MonoBehaviour
 		Time.timeScale = 1f;
 		
 		if(Screen.height > 480){
-			GameObject enemies = (GameObject)Instantiate(Resources.Load("Seyirciler"), new Vector3(0,0,50.0f), Quaternion.identity);
-			enemies.AddComponent<CombineChildren>();
+			GameObject seyirciler = (GameObject)Instantiate(Resources.Load("Seyirciler"), new Vector3(0,0,50.0f), Quaternion.identity);
+			seyirciler.AddComponent<CombineChildren>();
 		}
 		
 		if(!Settings.proVersion){
@@ -492,10 +492,10 @@ public class MainScript_old : MonoBehaviour
 				lastTouchY = currentMouse.y;
 				if (!isFlicked && ballReady) {
 						
-					Dictionary<string, float> perset = new Dictionary<string, float> ();
-					perset.Add ("x", currentMouseDelta.x);
-					perset.Add ("y", currentMouseDelta.y);
-					lastMoves.Enqueue (perset);
+					Dictionary<string, float> lastMove = new Dictionary<string, float> ();
+					lastMove.Add ("x", currentMouseDelta.x);
+					lastMove.Add ("y", currentMouseDelta.y);
+					lastMoves.Enqueue (lastMove);
 					
 					if (lastMoves.Count > 3) {
 						lastMoves.Dequeue ();
@@ -545,25 +545,25 @@ public class MainScript_old : MonoBehaviour
 	}
 	
 	private void Timer(){
-		float timeLeft = timer  - Time.time;
+		float timeLeftTemp = timer  - Time.time;
 		string renk = "[FFFFFF]";
 		
-		if(timeLeft<=0){
+		if(timeLeftTemp<=0){
 			if(!isOnAir){GameOver();}
-		}else if(timeLeft<10){
+		}else if(timeLeftTemp<10){
 			renk = "[CC0000]";			
-		}else if(timeLeft<30){
+		}else if(timeLeftTemp<30){
 			renk = "[BBAA00]";			
 		}else{
 			renk = "[22FF00]";			
 		}
 		
-		if(timeLeft>=0){
-			if(Mathf.Abs(lastTimeLeft-timeLeft) >= 0.5f){
-				lastTimeLeft = timeLeft;
-				float suan = Mathf.Floor(timeLeft/60);
-				float timeLeft2 = Mathf.Floor(timeLeft) - suan * 60;
-				this.timeLeft.text = renk + string.Format("{0:00}:{1:00}",suan,timeLeft2)+"[-]"; 
+		if(timeLeftTemp>=0){
+			if(Mathf.Abs(lastTimeLeft-timeLeftTemp) >= 0.5f){
+				lastTimeLeft = timeLeftTemp;
+				float minutes = Mathf.Floor(timeLeftTemp/60);
+				float seconds = Mathf.Floor(timeLeftTemp) - minutes * 60;
+				timeLeft.text = renk + string.Format("{0:00}:{1:00}",minutes,seconds)+"[-]"; 
 			}
 		}
 	}
@@ -585,14 +585,14 @@ public class MainScript_old : MonoBehaviour
 					_ballRigidBody.AddForce(new Vector3((hedef.transform.position.x-posX)*7.0f,(_hedefTransform.position.y-posY)*10.0f,0));
 					
 					if(goalkeeperEnabled && t<tepkiSuresi && !keeperCalculated){
-						string kalecimizeVurma;
+						string animation;
 						if(level>7){
-							kalecimizeVurma = calculateKeeperAnimation(new Vector2((_hedefTransform.position.x+_hedef2Transform.position.x)/2.0f,(_hedefTransform.position.y+_hedef2Transform.position.y)/2.0f));
+							animation = calculateKeeperAnimation(new Vector2((_hedefTransform.position.x+_hedef2Transform.position.x)/2.0f,(_hedefTransform.position.y+_hedef2Transform.position.y)/2.0f));
 						}else{
-							kalecimizeVurma = calculateKeeperAnimation(_hedef2Transform.position);
+							animation = calculateKeeperAnimation(_hedef2Transform.position);
 						}
 						keeperCalculated = true;
-						goalKeeper.animation.Play(kalecimizeVurma);
+						goalKeeper.animation.Play(animation);
 					}
 				}
 			}
@@ -601,10 +601,10 @@ public class MainScript_old : MonoBehaviour
 	
 	private void Shoot(){
 		
-		float topplamDegerX, topplamDegerY;
+		float toplamDegerX, toplamDegerY;
 		
-		topplamDegerX = 0;
-		topplamDegerY = 0;
+		toplamDegerX = 0;
+		toplamDegerY = 0;
 		
 		for(int i=0,c=lastMoves.Count;i<c;i++)
 		{
@@ -617,23 +617,23 @@ public class MainScript_old : MonoBehaviour
 			eleman.TryGetValue("x",out degerX);
 			eleman.TryGetValue("y",out degerY);
 			
-			topplamDegerX +=degerX;
-			topplamDegerY +=degerY;
+			toplamDegerX +=degerX;
+			toplamDegerY +=degerY;
 		}
 		
-		float x = 0,y = 0;
-		y = topplamDegerX/topplamDegerY;//atan
+		float x = 0,egim = 0;
+		egim = toplamDegerX/toplamDegerY;//atan
 		
-		if(y > 10){y=10;}
-		if(y < -10){y=-10;}
+		if(egim > 10){egim=10;}
+		if(egim < -10){egim=-10;}
 		
-		firstAngle = 90.0f - Vector2.Angle (new Vector2 (0.0f, topplamDegerY), new Vector2 (topplamDegerX, topplamDegerY));
+		firstAngle = 90.0f - Vector2.Angle (new Vector2 (0.0f, toplamDegerY), new Vector2 (toplamDegerX, toplamDegerY));
 		
-		if(topplamDegerX < 0){
+		if(toplamDegerX < 0){
 			firstAngle = -firstAngle;
 		}
 		
-		x = y * 7;//yatay
+		x = egim * 7;//yatay
 		
 		hedef.transform.position = new Vector3(x, 4.0f , hedef.transform.position.z);
 		
@@ -670,9 +670,9 @@ public class MainScript_old : MonoBehaviour
 			}
 		}
 		
-		float aciKutlesi = UnityEngine.Random.Range(0.0f, 0.3f - (((float)getLevel() - 1.0f) *0.3f / 9.0f));
+		float kararsizlik = UnityEngine.Random.Range(0.0f, 0.3f - (((float)getLevel() - 1.0f) *0.3f / 9.0f));
 		
-		tepkiSuresi = 0.25f + ((float)level*0.04f) - aciKutlesi;
+		tepkiSuresi = 0.25f + ((float)level*0.04f) - kararsizlik;
 		if(tepkiSuresi<0.3f){
 			tepkiSuresi=0.3f;
 		}else if(tepkiSuresi>0.5f){
@@ -921,28 +921,28 @@ public class MainScript_old : MonoBehaviour
 		
 		shootEnded = true;
 		
-		Color colo;
+		Color color;
 		
 		if(currentBoard == "TIME ATTACK")
 		{
 			if(sec>-1){
-				int addTime = sec;
+				int addedSeconds = sec;
 				
 				if(saniye.GetComponent<saniyeScript>().hit){
-					addTime+=3;
+					addedSeconds+=3;
 				}
 				
-				if(addTime == 0){
+				if(addedSeconds == 0){
 					tempmsg = "GOAL!";
 				}
-				if(addTime == 1){
+				if(addedSeconds == 1){
 					tempmsg = "+1 SEC";
 				}
-				if(addTime == 2){
+				if(addedSeconds == 2){
 					tempmsg = "+2 SECS";
 				}
-				if(addTime >= 3){
-					tempmsg = "+"+addTime+" SECS";
+				if(addedSeconds >= 3){
+					tempmsg = "+"+addedSeconds+" SECS";
 				}
 				
 				int addScore = 10;
@@ -963,23 +963,23 @@ public class MainScript_old : MonoBehaviour
 				timer = unSecFloat(secTimer) + sec;
 				secTimer = secFloat(timer);
 		
-				if(addTime >= 3)
+				if(addedSeconds >= 3)
 				{
-					colo = new Color(0,0.95f,0,1);	
+					color = new Color(0,0.95f,0,1);	
 				}
 				else
 				{
-					colo = new Color(1,1,1,1);
+					color = new Color(1,1,1,1);
 				}
 				
-				int kopyaZaman = (int)(Time.time - startTime);
-				int kopyaKalanZaman = (int)(timer - Time.time);
-				int kopyaScore = getScore();
-				scoreData+=kopyaZaman+":"+kopyaKalanZaman+":"+kopyaScore+"-";
+				int eventTime = (int)(Time.time - startTime);
+				int secondsLeft = (int)(timer - Time.time);
+				int totalScore = getScore();
+				scoreData+=eventTime+":"+secondsLeft+":"+totalScore+"-";
 			}else{
 				tempmsg = "MISS!!";
 				audio.PlayOneShot(missSound,1.0f);
-				colo = new Color(0.95f,0,0,1);
+				color = new Color(0.95f,0,0,1);
 			}
 		}
 		else if(currentBoard == "TOURNAMENT")
@@ -1005,21 +1005,21 @@ public class MainScript_old : MonoBehaviour
 		
 				if(sec >0)
 				{
-					colo = new Color(0,0.95f,0,1);	
+					color = new Color(0,0.95f,0,1);	
 				}
 				else
 				{
-					colo = new Color(1,1,1,1);
+					color = new Color(1,1,1,1);
 				}
 				
-				int kopyaZaman = (int)(Time.time - startTime);
-				int kopyaKalanZaman = (int)(timer - Time.time);
-				int kopyaScore = getScore();
-				scoreData+=kopyaZaman+":"+kopyaKalanZaman+":"+kopyaScore+"-";
+				int eventTime = (int)(Time.time - startTime);
+				int secondsLeft = (int)(timer - Time.time);
+				int totalScore = getScore();
+				scoreData+=eventTime+":"+secondsLeft+":"+totalScore+"-";
 			}else{
 				tempmsg = "MISS!!";
 				audio.PlayOneShot(missSound,1.0f);
-				colo = new Color(0.95f,0,0,1);
+				color = new Color(0.95f,0,0,1);
 			}
 		}
 		else if(currentBoard=="TARGET")
@@ -1032,16 +1032,16 @@ public class MainScript_old : MonoBehaviour
 				isGoal = true;
 				cosku =true;
 		
-				colo = new Color(0,0.95f,0,1);	
-				int kopyaZaman = (int)(Time.time - startTime);
-				int kopyaKalanZaman = (int)(timer - Time.time);
-				int kopyaScore = getScore();
-				scoreData+=kopyaZaman+":"+kopyaKalanZaman+":"+kopyaScore+"-";
+				color = new Color(0,0.95f,0,1);	
+				int eventTime = (int)(Time.time - startTime);
+				int secondsLeft = (int)(timer - Time.time);
+				int totalScore = getScore();
+				scoreData+=eventTime+":"+secondsLeft+":"+totalScore+"-";
 			}else{
 				
 				tempmsg = "MISS!!";
 				audio.PlayOneShot(missSound,1.0f);
-				colo = new Color(0.95f,0,0,1);
+				color = new Color(0.95f,0,0,1);
 			}
 		}
 		else{
@@ -1073,18 +1073,18 @@ public class MainScript_old : MonoBehaviour
 		
 				if((addScore/level)>= 30)
 				{
-					colo = new Color(0,0.95f,0,1);	
+					color = new Color(0,0.95f,0,1);	
 				}
 				else
 				{
-					colo = new Color(1,1,1,1);
+					color = new Color(1,1,1,1);
 				}
 				
 				scoreData+=ballCounter+":"+getScore()+"-"; 
 			}else{
 				
 				tempmsg = "MISS!!";
-				colo = new Color(0.95f,0,0,1);
+				color = new Color(0.95f,0,0,1);
 				
 				audio.PlayOneShot(missSound,1.0f);
 			}
@@ -1094,7 +1094,7 @@ public class MainScript_old : MonoBehaviour
 		{
 			messageText.GetComponent<TextMesh>().text = tempmsg;
 			messageText.animation.Play("message_anim");
-			messageText.renderer.material.color = colo;
+			messageText.renderer.material.color = color;
 		}		
 	}
 	
@@ -1169,9 +1169,9 @@ public class MainScript_old : MonoBehaviour
 				duelFirstPlayer.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 				duelSecondPlayer.transform.localPosition = new Vector3(-900.0f, 0.0f, 0.0f);
 				labelDuelScore.GetComponent<UILabel> ().text = getScore ().ToString ();
-				WWWForm dtaForm = new WWWForm ();
-				dtaForm.AddField ("data", scoreData);
-				WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_score&score=" + getScore ().ToString ()), dtaForm);
+				WWWForm formData = new WWWForm ();
+				formData.AddField ("data", scoreData);
+				WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_score&score=" + getScore ().ToString ()), formData);
 				StartCoroutine (WaitForDuelScoreSubmit (www));
 				
 			} else {
@@ -1191,10 +1191,10 @@ public class MainScript_old : MonoBehaviour
 					duelEarnedCoins.GetComponent<UILabel>().text = "+"+DuelInfo.last_bet.ToString() + " coins";
 				}
 				
-				WWWForm dtaForm = new WWWForm ();
-				dtaForm.AddField ("data", scoreData);
+				WWWForm formData = new WWWForm ();
+				formData.AddField ("data", scoreData);
 				
-				WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_join_score&score=" + getScore ().ToString ()), dtaForm);
+				WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_join_score&score=" + getScore ().ToString ()), formData);
 				
 				StartCoroutine (WaitForJoinScoreSubmit (www));
 				
@@ -1251,17 +1251,17 @@ public class MainScript_old : MonoBehaviour
 	}
 	
 	void retryJoinScoreSubmit(){
-		WWWForm dtaForm = new WWWForm ();
-		dtaForm.AddField ("data", scoreData);
-		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_join_score&score=" + getScore ().ToString ()), dtaForm);
+		WWWForm formData = new WWWForm ();
+		formData.AddField ("data", scoreData);
+		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_join_score&score=" + getScore ().ToString ()), formData);
 		StartCoroutine (WaitForJoinScoreSubmit (www));
 		MesajKutusu.mesajKapandi -= retryJoinScoreSubmit;
 	}
 
 	void retryDuelScoreSubmit(){
-		WWWForm dtaForm = new WWWForm ();
-		dtaForm.AddField ("data", scoreData);
-		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_score&score=" + getScore ().ToString ()), dtaForm);
+		WWWForm formData = new WWWForm ();
+		formData.AddField ("data", scoreData);
+		WWW www = new WWW (DuelMainScript.generateDuelURL ("cmd=save_score&score=" + getScore ().ToString ()), formData);
 		StartCoroutine (WaitForDuelScoreSubmit (www));
 		MesajKutusu.mesajKapandi -= retryDuelScoreSubmit;
 	}
