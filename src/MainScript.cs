@@ -284,18 +284,18 @@ public class MainScript : MonoBehaviour
 	
 	public int levelTarget(int forLevel)
 	{
-		int target = 0;
+		int toReturn = 0;
 		int plus = 0;
 
 		for(int x=1;x<=forLevel;x++)
 		{
-			target+=400;
+			toReturn+=400;
 			plus = (x-1) * 50;
 			if(plus > 400) plus = 400;
-			target+=plus;
+			toReturn+=plus;
 		}
 		
-		return target;
+		return toReturn;
 	}
 	
 	public int currentTarget()
@@ -688,20 +688,20 @@ public class MainScript : MonoBehaviour
 		int sayi = lastMoves.Count;
 		
 		for(int i=0;i<sayi;i++) {
-			float islem1 = 0;
-			float islem2 = 0;
+			float degerX = 0;
+			float degerY = 0;
 			
 			Dictionary <string,float> lastMove = lastMoves.Dequeue();
 			
-			lastMove.TryGetValue("x",out islem1);
-			lastMove.TryGetValue("y",out islem2);
+			lastMove.TryGetValue("x",out degerX);
+			lastMove.TryGetValue("y",out degerY);
 			
-			byX += islem1;
-			byY += islem2;
+			byX += degerX;
+			byY += degerY;
 		}
 		
-		float speed = byX / byY;
-		speed = Mathf.Clamp(speed,-10,10);
+		float egim = byX / byY;
+		egim = Mathf.Clamp(egim,-10,10);
 	
 		firstAngle = 90 - Vector2.Angle(new Vector2(0,byY),new Vector2(byX,byY));
 		
@@ -710,9 +710,9 @@ public class MainScript : MonoBehaviour
 			firstAngle = -firstAngle;
 		}
 		
-		float speedCalc2 = speed * 7;
+		float x = egim * 7;
 		
-		hedef.transform.position = new Vector3(speedCalc2,4,hedef.transform.position.z);
+		hedef.transform.position = new Vector3(x,4,hedef.transform.position.z);
 		
 		float force = Vector3.Distance(hedef.transform.position,ballStart.position) * 60 * ball.rigidbody.mass;
 		
@@ -1012,28 +1012,28 @@ public class MainScript : MonoBehaviour
 		{
 			if(sec > -1)
 			{
-				int sec2 = sec;
+				int addedSeconds = sec;
 				
 				if(saniye.GetComponent<saniyeScript>().hit == true)
 				{
-					sec2 = sec2 + 3;
+					addedSeconds = addedSeconds + 3;
 				}
 				
-				if(sec2 == 0)
+				if(addedSeconds == 0)
 				{
 					text = "GOAL!";
 				}
-				if(sec2 == 1)
+				if(addedSeconds == 1)
 				{
 					text = "+1 SEC";
 				}
-				if(sec2 == 2)
+				if(addedSeconds == 2)
 				{
 					text = "+2 SECS";
 				}
-				if(sec2 >= 3)
+				if(addedSeconds >= 3)
 				{
-					text = "+" + sec2 + " SECS";
+					text = "+" + addedSeconds + " SECS";
 				}
 				
 				int skor = 10;
@@ -1055,7 +1055,7 @@ public class MainScript : MonoBehaviour
 				timer = unSecFloat(secTimer) + sec;
 				secTimer = secFloat(timer);
 				
-				if(sec2 >= 3)
+				if(addedSeconds >= 3)
 				{
 					color = new Color(0f, 0.95f, 0f, 1f);
 				}
@@ -1065,10 +1065,10 @@ public class MainScript : MonoBehaviour
 				}
 				
 				int eventTime = (int)(Time.time - startTime);
-				int timeLeft = (int)(timer - Time.time);
-				int addedScore = getScore();
+				int secondsLeft = (int)(timer - Time.time);
+				int totalScore = getScore();
 				
-				scoreData = scoreData + eventTime + ":" + timeLeft + ":" + addedScore + "-";
+				scoreData = scoreData + eventTime + ":" + secondsLeft + ":" + totalScore + "-";
 			}
 			else
 			{
@@ -1081,20 +1081,20 @@ public class MainScript : MonoBehaviour
 		{
 			if(sec > -1)
 			{
-				int skor10 = 10;
+				int skor = 10;
 				if(sec > 0)
 				{
-					skor10 = Mathf.RoundToInt((float)sec * 30);
+					skor = Mathf.RoundToInt((float)sec * 30);
 				}
 				
 				if(x2.GetComponent<x2Script>().hit == true)
 				{
-					skor10 = skor10 * x2.GetComponent<x2Script>().carpan;	
+					skor = skor * x2.GetComponent<x2Script>().carpan;	
 				}
 
-				text = skor10.ToString();
+				text = skor.ToString();
 
-				AddScore(skor10);
+				AddScore(skor);
 				goalCounter++;
 				
 				isGoal = true;
@@ -1110,10 +1110,10 @@ public class MainScript : MonoBehaviour
 				}
 
 				int eventTime = (int)(Time.time - startTime);
-				int timeLeft = (int)(timer - Time.time);
-				int addedScore = getScore();
+				int secondsLeft = (int)(timer - Time.time);
+				int totalScore = getScore();
 				
-				scoreData = scoreData + eventTime + ":" + timeLeft + ":" + addedScore + "-";
+				scoreData = scoreData + eventTime + ":" + secondsLeft + ":" + totalScore + "-";
 			}
 			else
 			{
@@ -1136,10 +1136,10 @@ public class MainScript : MonoBehaviour
 				color = new Color(0f, 0.95f, 0f, 1f);
 				
 				int eventTime = (int)(Time.time - startTime);
-				int timeLeft = (int)(timer - Time.time);
-				int addedScore = getScore();
+				int secondsLeft = (int)(timer - Time.time);
+				int totalScore = getScore();
 				
-				scoreData = scoreData + eventTime + ":" + timeLeft + ":" + addedScore + "-";
+				scoreData = scoreData + eventTime + ":" + secondsLeft + ":" + totalScore + "-";
 			}
 			else
 			{
@@ -1172,24 +1172,24 @@ public class MainScript : MonoBehaviour
 					text = "90x" + level;
 				}
 				
-				int score = 10;
+				int skor = 10;
 				if(sec > 0)
 				{
-					score = Mathf.RoundToInt((float)sec * 30 * getLevel());
+					skor = Mathf.RoundToInt((float)sec * 30 * getLevel());
 				}
 				
 				if(x2.GetComponent<x2Script>().hit == true)
 				{
-					score = score * x2.GetComponent<x2Script>().carpan;	
+					skor = skor * x2.GetComponent<x2Script>().carpan;	
 					text = text + "x" + x2.GetComponent<x2Script>().carpan.ToString();
 				}
 				
-				AddScore(score);
+				AddScore(skor);
 				goalCounter++;
 				
 				isGoal = true;
 				cosku = true;
-				if((score / level) >= 30)
+				if((skor / level) >= 30)
 				{
 					color = new Color(0f, 0.95f, 0f, 1f);
 				}
