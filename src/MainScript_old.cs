@@ -1166,7 +1166,7 @@ public class MainScript_old : MonoBehaviour
 			duelRoot.SetActiveRecursively(true);
 			
 			if (DuelInfo.player_type == DuelInfo.Player_Type.firstPlayer) {
-				duelFirstPlayer.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+				duelFirstPlayer.transform.localPosition = Vector3.zero;
 				duelSecondPlayer.transform.localPosition = new Vector3(-900.0f, 0.0f, 0.0f);
 				labelDuelScore.GetComponent<UILabel> ().text = getScore ().ToString ();
 				WWWForm formData = new WWWForm ();
@@ -1177,7 +1177,7 @@ public class MainScript_old : MonoBehaviour
 			} else {
 				
 				duelFirstPlayer.transform.localPosition = new Vector3(-900.0f, 0.0f, 0.0f);
-				duelSecondPlayer.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+				duelSecondPlayer.transform.localPosition = Vector3.zero;
 				
 				labelFirstScore.GetComponent<UILabel> ().text = getScore ().ToString ();
 				labelSecondScore.GetComponent<UILabel> ().text = DuelInfo.opponent_score.ToString ();
@@ -1274,7 +1274,7 @@ public class MainScript_old : MonoBehaviour
 				MesajKutusu.mesajKapandi += returntoDuelMenu;
 				MesajKutusu.olustur ("Error", (string)((Hashtable)sonuc)["error"], duelAnchor, "OK");
 			} else if (((Hashtable)sonuc).ContainsKey ("success")) {
-				duelSecondPlayerSaved.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+				duelSecondPlayerSaved.transform.localPosition = Vector3.zero;
 				duelSecondPlayerSaving.transform.localPosition = new Vector3(-900.0f, 0.0f, 0.0f);
 				DuelInfo.coins = double.Parse((string)((Hashtable)sonuc)["new_coins"]);
 			} else {
@@ -1295,7 +1295,7 @@ public class MainScript_old : MonoBehaviour
 				MesajKutusu.mesajKapandi += returntoDuelMenu;
 				MesajKutusu.olustur ("Error", (string)((Hashtable)sonuc)["error"], duelAnchor, null);
 			} else if (((Hashtable)sonuc).ContainsKey ("success")) {
-				duelSuccess.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+				duelSuccess.transform.localPosition = Vector3.zero;
 				labelduelSuccess.GetComponent<UILabel>().text = (string)((Hashtable)sonuc)["success"];
 				duelSaving.transform.localPosition = new Vector3(-1800.0f, 0.0f, 0.0f);
 				DuelInfo.coins = double.Parse((string)((Hashtable)sonuc)["new_coins"]);
