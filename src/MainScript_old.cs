@@ -670,9 +670,9 @@ public class MainScript_old : MonoBehaviour
 			}
 		}
 		
-		float kararsizlik = UnityEngine.Random.Range(0.0f, 0.3f - (((float)getLevel() - 1.0f) *0.3f / 9.0f));
+		float kararsizlik = UnityEngine.Random.Range(0.0f, 0.3f - ((getLevel() - 1.0f) *0.3f / 9.0f));
 		
-		tepkiSuresi = 0.25f + ((float)level*0.04f) - kararsizlik;
+		tepkiSuresi = 0.25f + (level*0.04f) - kararsizlik;
 		if(tepkiSuresi<0.3f){
 			tepkiSuresi=0.3f;
 		}else if(tepkiSuresi>0.5f){
