@@ -356,9 +356,9 @@ public class MainScript_old : MonoBehaviour
 	{
 		if(shootCalculated){return;}
 		
-		float target_z_calc = (lastTouchY - screenSize.y/3.0f)/(screenSize.y*0.66f);
+		float oran = (lastTouchY - screenSize.y/3.0f)/(screenSize.y*0.66f);
 		
-		hedef.transform.position = new Vector3(hedef.transform.position.x, target_z_calc*4.0f, hedef.transform.position.z);
+		hedef.transform.position = new Vector3(hedef.transform.position.x, oran*4.0f, hedef.transform.position.z);
 		
 		shootCalculated = true;
 		yonBaslat = true;
